@@ -1,0 +1,1 @@
+<%@ Application Inherits="StartToBike.MvcApplication" Language="C#" %>
