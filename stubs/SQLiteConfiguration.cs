@@ -1,6 +1,5 @@
-// Stand-in for database creation in the SQLite EF6 provider, whose services can't create, find or
-// delete a database, and whose netstandard connection gives EF no provider factory. Queries and
-// commands go on to the provider's own services; tables are made from EF's store model.
+// Stand-in for database creation in the SQLite EF6 provider, which can't create, find or delete a
+// database and gives EF no provider factory; queries go on to the provider's own services.
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
@@ -14,18 +13,15 @@ using System.Linq;
 
 namespace StartToBike.DAL
 {
-    public class SQLiteConfiguration : DbConfiguration
+    public class SQLiteConfiguration : DbConfiguration, IDbProviderFactoryResolver
     {
         public SQLiteConfiguration()
         {
             SetProviderFactory("System.Data.SQLite", SQLiteFactory.Instance);
             SetProviderServices("System.Data.SQLite", new SQLiteDatabaseServices());
-            SetProviderFactoryResolver(new SQLiteFactoryResolver());
+            SetProviderFactoryResolver(this);
         }
-    }
 
-    public class SQLiteFactoryResolver : IDbProviderFactoryResolver
-    {
         public DbProviderFactory ResolveProviderFactory(DbConnection connection)
         {
             return connection is SQLiteConnection ? SQLiteFactory.Instance : DbProviderFactories.GetFactory(connection);
@@ -57,10 +53,11 @@ namespace StartToBike.DAL
             var script = "";
             foreach (var set in store.GetItems<EntityContainer>().SelectMany(c => c.BaseEntitySets.OfType<EntitySet>()))
             {
-                    var columns = set.ElementType.Properties.Select(p => "\"" + p.Name + "\" " + (p.IsStoreGeneratedIdentity
+                var type = set.ElementType;
+                var columns = type.Properties.Select(p => "\"" + p.Name + "\" " + (p.IsStoreGeneratedIdentity
                     ? "integer primary key autoincrement" : p.TypeUsage.EdmType.Name + (p.Nullable ? "" : " not null"))).ToList();
-                if (!set.ElementType.Properties.Any(p => p.IsStoreGeneratedIdentity))
-                    columns.Add("primary key (" + string.Join(", ", set.ElementType.KeyMembers.Select(k => "\"" + k.Name + "\"")) + ")");
+                if (!type.Properties.Any(p => p.IsStoreGeneratedIdentity))
+                    columns.Add("primary key (\"" + string.Join("\", \"", type.KeyMembers.Select(k => k.Name)) + "\")");
                 script += "create table \"" + (set.Table ?? set.Name) + "\" (" + string.Join(", ", columns) + ");\n";
             }
             return script;
@@ -68,30 +65,24 @@ namespace StartToBike.DAL
 
         protected override void DbCreateDatabase(DbConnection connection, int? commandTimeout, StoreItemCollection store)
         {
-            Run(connection, DbCreateDatabaseScript(null, store), command => command.ExecuteNonQuery());
+            Run(connection, DbCreateDatabaseScript(null, store));
         }
 
         protected override bool DbDatabaseExists(DbConnection connection, int? commandTimeout, StoreItemCollection store)
         {
-            return Tables(connection).Any();
+            return Run(connection, Tables).Any();
         }
 
         protected override void DbDeleteDatabase(DbConnection connection, int? commandTimeout, StoreItemCollection store)
         {
-            foreach (var table in Tables(connection))
-                Run(connection, "drop table \"" + table + "\"", command => command.ExecuteNonQuery());
+            Run(connection, string.Concat(Run(connection, Tables).Select(t => "drop table \"" + t + "\";")));
         }
 
-        private List<string> Tables(DbConnection connection)
-        {
-            var tables = new List<string>();
-            Run(connection, "select name from sqlite_master where type = 'table' and name not like 'sqlite_%'",
-                command => { using (var reader = command.ExecuteReader()) while (reader.Read()) tables.Add(reader.GetString(0)); });
-            return tables;
-        }
+        private const string Tables = "select name from sqlite_master where type = 'table' and name not like 'sqlite_%'";
 
-        private static void Run(DbConnection connection, string sql, Action<DbCommand> execute)
+        private static List<string> Run(DbConnection connection, string sql)
         {
+            var rows = new List<string>();
             bool opened = connection.State != System.Data.ConnectionState.Open;
             if (opened) connection.Open();
             try
@@ -99,13 +90,15 @@ namespace StartToBike.DAL
                 using (var command = connection.CreateCommand())
                 {
                     command.CommandText = sql;
-                    execute(command);
+                    using (var reader = command.ExecuteReader())
+                        while (reader.Read()) rows.Add(reader.GetString(0));
                 }
             }
             finally
             {
                 if (opened) connection.Close();
             }
+            return rows;
         }
     }
 }

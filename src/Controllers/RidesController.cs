@@ -27,7 +27,7 @@ namespace StartToBike.Controllers
         {
             if (!ModelState.IsValid)
             {
-                ViewBag.RouteID = new SelectList(db.Routes.ToList(), "ID", "Name", ride.RouteID);
+                ViewBag.RouteID = new SelectList(db.Routes.ToList(), "ID", "Name");
                 return View(ride);
             }
             ride.UserID = (int)Session["UserID"];

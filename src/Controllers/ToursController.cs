@@ -29,7 +29,7 @@ namespace StartToBike.Controllers
         {
             if (!ModelState.IsValid)
             {
-                ViewBag.RouteID = new SelectList(db.Routes.ToList(), "ID", "Name", tour.RouteID);
+                ViewBag.RouteID = new SelectList(db.Routes.ToList(), "ID", "Name");
                 return View(tour);
             }
             tour.UserID = (int)Session["UserID"];

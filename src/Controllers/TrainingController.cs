@@ -13,7 +13,6 @@ namespace StartToBike.Controllers
         [HttpPost]
         public ActionResult Index(TrainingQuestionsViewModel answers)
         {
-            ViewBag.Answered = ModelState.IsValid;
             return View(answers);
         }
     }
