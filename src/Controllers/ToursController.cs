@@ -81,5 +81,11 @@ namespace StartToBike.Controllers
             db.SaveChanges();
             return RedirectToAction("Chat", new { id });
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            db.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }

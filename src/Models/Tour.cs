@@ -42,12 +42,6 @@ namespace StartToBike.Models
         public virtual ICollection<Chat> Chats { get; set; }
 
         /// <summary>
-        /// Each Tour instance opens its own context, separate from any context that loaded the
-        /// tour.
-        /// </summary>
-        private DatabaseContext db = new DatabaseContext();
-
-        /// <summary>
         /// Draws codes until none in the database matches, then ties the invite to this tour
         /// without saving it.
         /// </summary>
@@ -58,10 +52,11 @@ namespace StartToBike.Models
             bool isUnique = true;
             string link = "";
 
+            using (DatabaseContext db = new DatabaseContext())
             while (isUnique)
             {
                 link = invite.GenerateLink();
-                // The query runs against this tour's own context, so invites that are added but
+                // The query runs against a context of its own, so invites that are added but
                 // not yet saved are not counted.
                 int duplicates = db.Invites.Where(i => i.Link == link).ToList().Count;
                 if (duplicates == 0)
