@@ -1,4 +1,3 @@
-using StartToBike.DAL;
 using StartToBike.Models;
 using StartToBike.ViewModels;
 using System.Linq;
@@ -6,10 +5,8 @@ using System.Web.Mvc;
 
 namespace StartToBike.Controllers
 {
-    public class AccountController : Controller
+    public class AccountController : DatabaseController
     {
-        private DatabaseContext db = new DatabaseContext();
-
         public ActionResult Register()
         {
             return View();

@@ -1,4 +1,3 @@
-using StartToBike.DAL;
 using StartToBike.Models;
 using System.Linq;
 using System.Web.Mvc;
@@ -6,10 +5,8 @@ using System.Web.Mvc;
 namespace StartToBike.Controllers
 {
     [LoginRequired]
-    public class RidesController : Controller
+    public class RidesController : DatabaseController
     {
-        private DatabaseContext db = new DatabaseContext();
-
         public ActionResult Index()
         {
             int userID = (int)Session["UserID"];

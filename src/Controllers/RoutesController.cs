@@ -1,14 +1,11 @@
-using StartToBike.DAL;
 using StartToBike.Models;
 using System.Linq;
 using System.Web.Mvc;
 
 namespace StartToBike.Controllers
 {
-    public class RoutesController : Controller
+    public class RoutesController : DatabaseController
     {
-        private DatabaseContext db = new DatabaseContext();
-
         public ActionResult Index()
         {
             return View(db.Routes.ToList());

@@ -1,4 +1,3 @@
-using StartToBike.DAL;
 using StartToBike.Models;
 using StartToBike.ViewModels;
 using System;
@@ -8,10 +7,8 @@ using System.Web.Mvc;
 namespace StartToBike.Controllers
 {
     [LoginRequired]
-    public class ToursController : Controller
+    public class ToursController : DatabaseController
     {
-        private DatabaseContext db = new DatabaseContext();
-
         public ActionResult Index()
         {
             int userID = (int)Session["UserID"];
@@ -80,12 +77,6 @@ namespace StartToBike.Controllers
             db.Tours.Find(id).SendChat(chat);
             db.SaveChanges();
             return RedirectToAction("Chat", new { id });
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            db.Dispose();
-            base.Dispose(disposing);
         }
     }
 }
