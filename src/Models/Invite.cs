@@ -35,9 +35,7 @@ namespace StartToBike.Models
                     } while (buffer[0] >= 234);
                     // 97 is the char code of 'a'; for example, byte 28 gives 28 % 26 = 2, which is
                     // 'c'.
-                    int letter = 97 + buffer[0] % 26;
-                    char c = (char)letter;
-                    link += c;
+                    link += (char)(97 + buffer[0] % 26);
                 }
             }
             return link;
