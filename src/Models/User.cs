@@ -46,8 +46,7 @@ namespace StartToBike.Models
             Array.Copy(salt, 0, hashBytes, 0, 16);
             Array.Copy(hash, 0, hashBytes, 16, 20);
 
-            var savedpasswordhash = Convert.ToBase64String(hashBytes);
-            Password = savedpasswordhash;
+            Password = Convert.ToBase64String(hashBytes);
             return true;
         }
 
@@ -57,8 +56,7 @@ namespace StartToBike.Models
         /// </summary>
         public bool Login(User userFromDb)
         {
-            string savedPasswordHash = userFromDb.Password;
-            byte[] hashBytes = Convert.FromBase64String(savedPasswordHash);
+            byte[] hashBytes = Convert.FromBase64String(userFromDb.Password);
             byte[] salt = new byte[16];
             // The salt is read back from the first 16 bytes, in the same layout HashAndSalt
             // writes.
