@@ -49,11 +49,11 @@ namespace StartToBike.Models
         {
             Invite invite = new Invite();
            
-            bool isUnique = true;
+            bool searching = true;
             string link = "";
 
             using (DatabaseContext db = new DatabaseContext())
-            while (isUnique)
+            while (searching)
             {
                 link = invite.GenerateLink();
                 // The query runs against a context of its own, so invites that are added but
@@ -61,7 +61,7 @@ namespace StartToBike.Models
                 int duplicates = db.Invites.Where(i => i.Link == link).ToList().Count;
                 if (duplicates == 0)
                 {
-                    isUnique = false;
+                    searching = false;
                 }
             }
 
